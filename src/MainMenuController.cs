@@ -23,6 +23,7 @@ public class MainMenuController : MonoBehaviour
 		// Each time this scene wakes, the stored coin total is set to 1000000000, which is the
 		// value GamePlayController displays.
 		PlayerPrefs.SetInt ("TotalCoins", 1000000000);
+		PlayerPrefs.SetInt ("TotalLevels", MASHGameplaySettings.TotalLevels);
 
 	}
 
