@@ -82,11 +82,11 @@ public class OpenDoor : MonoBehaviour
 			// An open door is set to close and a closed one to open; Update then performs the
 			// swing.
 			doorOpenboolValue = 0;
-			gpController.Sounds.DoorOpenSound.Play ();
+			gpController.Sounds.DoorCloseSound.Play ();
 		} else if (!open) {
 			Debug.Log ("Checking for open values inside false check ..." + open);
 			doorOpenboolValue = 1; 
-			gpController.Sounds.DoorCloseSound.Play ();
+			gpController.Sounds.DoorOpenSound.Play ();
 			
 		}
 		gpController.doorOpenBtn.SetActive (false);
