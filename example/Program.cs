@@ -27,7 +27,7 @@ public static class Program
 		return UnityEngine.Object.FindObjectOfType<T> ();
 	}
 
-	static void Enter (GameObject trigger, bool enter = true)
+	public static void Enter (GameObject trigger, bool enter = true)
 	{
 		Collider player = Find<GamePlayController> ().ThirdPerson.GetComponent<Collider> ();
 		trigger.SendMessage (enter ? "OnTriggerEnter" : "OnTriggerExit", player);
@@ -43,7 +43,7 @@ public static class Program
 		return string.Join (", ", played.Select (s => s.clip.name));
 	}
 
-	static void Load (string scene)
+	public static void Load (string scene)
 	{
 		Engine.Load (scene);
 		Engine.Frame ();

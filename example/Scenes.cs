@@ -53,7 +53,7 @@ public static class Scenes
 			selection.LevelButtonStyleParents [style] = Child ("ButtonStyle" + style, canvas);
 			for (int i = 0; i < MASHGameplaySettings.TotalLevels; i++) {
 				GameObject button = ImageButton ("Level" + (i + 1), selection.LevelButtonStyleParents [style]);
-				button.AddComponent<LevelSelectionButton> ().LockImage = Child ("Lock", button, false);
+				button.AddComponent<LevelSelectionButton> ().LockImage = Child ("Lock", button);
 			}
 		}
 	}
