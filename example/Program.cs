@@ -22,7 +22,7 @@ public static class Program
 		return g.activeInHierarchy ? "shown" : "hidden";
 	}
 
-	static T Find<T> ()
+	public static T Find<T> ()
 	{
 		return UnityEngine.Object.FindObjectOfType<T> ();
 	}

@@ -20,16 +20,11 @@ public class GameTests
 		Scenes.Register ();
 	}
 
-	static T Find<T> ()
-	{
-		return Object.FindObjectOfType<T> ();
-	}
-
 	static GamePlayController StartLevel (int selected)
 	{
 		PlayerPrefs.SetInt ("SelectedLevel", selected);
 		Program.Load ("Gameplay");
-		return Find<GamePlayController> ();
+		return Program.Find<GamePlayController> ();
 	}
 
 	// Starts the level and closes the objective dialog, as the player does two seconds in.
@@ -51,13 +46,13 @@ public class GameTests
 	{
 		GameObject gift = GameObject.Find ("GiftSpot");
 		Program.Enter (gift);
-		PressAndWait (Find<GamePlayController> ().HandPickup, 6.2f);
+		PressAndWait (Program.Find<GamePlayController> ().HandPickup, 6.2f);
 		return gift;
 	}
 
 	static bool[] Unlocked ()
 	{
-		GameObject[] buttons = Find<SelectionSceneButtons> ().LevelButtons;
+		GameObject[] buttons = Program.Find<SelectionSceneButtons> ().LevelButtons;
 		Assert.All (buttons, b => Assert.NotEqual (b.GetComponent<Button> ().interactable, b.GetComponent<LevelSelectionButton> ().LockImage.activeSelf));
 		return buttons.Select (b => b.GetComponent<Button> ().interactable).ToArray ();
 	}
@@ -67,7 +62,7 @@ public class GameTests
 	{
 		PlayerPrefs.SetInt ("SoundOFF", 1);
 		Program.Load ("MainMenu");
-		MainMenuController menu = Find<MainMenuController> ();
+		MainMenuController menu = Program.Find<MainMenuController> ();
 		Assert.Equal (1000000000, PlayerPrefs.GetInt ("TotalCoins"));
 		Assert.True (menu.SoundOff.isOn && !menu.soundOn.isOn && !menu.LevelSelectionPanel.activeSelf);
 		menu.SoundOnBtn ();
@@ -92,7 +87,7 @@ public class GameTests
 		Program.Load ("MainMenu");
 		PlayerPrefs.SetInt ("UnlockedLevelsCount", 3);
 		Program.Load ("LevelSelection");
-		GameObject[] styles = Find<SelectionSceneButtons> ().LevelButtonStyleParents;
+		GameObject[] styles = Program.Find<SelectionSceneButtons> ().LevelButtonStyleParents;
 		Assert.True (styles [0].activeSelf && !styles [1].activeSelf);
 		Assert.Equal (new[] { true, true, true, false }, Unlocked ());
 	}
@@ -102,17 +97,17 @@ public class GameTests
 	{
 		Program.Load ("MainMenu");
 		Program.Load ("LevelSelection");
-		Find<SelectionSceneButtons> ().LevelDidSelected (2);
-		Find<SelectionSceneButtons> ().NextButtonPressed ();
+		Program.Find<SelectionSceneButtons> ().LevelDidSelected (2);
+		Program.Find<SelectionSceneButtons> ().NextButtonPressed ();
 		Assert.Equal ((2, "Gameplay"), (PlayerPrefs.GetInt ("SelectedLevel"), Engine.Scene));
 		Program.Load ("LevelSelection");
-		Find<SelectionSceneButtons> ().StoreButtonPressed ();
+		Program.Find<SelectionSceneButtons> ().StoreButtonPressed ();
 		Assert.Equal (("LevelSelection", "Store"), (PlayerPrefs.GetString ("StoreBackScene"), Engine.Scene));
 		Program.Load ("LevelSelection");
-		Find<SelectionSceneButtons> ().ProductsPurchaseButtonPressed ();
+		Program.Find<SelectionSceneButtons> ().ProductsPurchaseButtonPressed ();
 		Assert.Equal (("MainMenu", "ProductPurchase"), (PlayerPrefs.GetString ("ProductBackScene"), Engine.Scene));
 		Program.Load ("LevelSelection");
-		Find<SelectionSceneButtons> ().BackButtonPress ();
+		Program.Find<SelectionSceneButtons> ().BackButtonPress ();
 		Assert.Equal ("MainMenu", Engine.Scene);
 	}
 
@@ -233,8 +228,8 @@ public class GameTests
 		gp.RestartLevel ();
 		Assert.Equal (("Gameplay", 1f), (Engine.Scene, Time.timeScale));
 		Engine.Frame ();
-		Find<GamePlayController> ().PauseBtnPressed ();
-		Find<GamePlayController> ().Home ();
+		Program.Find<GamePlayController> ().PauseBtnPressed ();
+		Program.Find<GamePlayController> ().Home ();
 		Assert.Equal (("MainMenu", 1f), (Engine.Scene, Time.timeScale));
 	}
 
@@ -251,7 +246,7 @@ public class GameTests
 	public void TestTurnsToFaceCubee ()
 	{
 		StartLevel (0);
-		Test test = Find<Test> ();
+		Test test = Program.Find<Test> ();
 		Vector3 forward = test.transform.rotation * new Vector3 (0, 0, 1);
 		Assert.Equal ("(0.71, 0.00, 0.71)", forward.ToString ());
 	}
@@ -295,7 +290,7 @@ public class GameTests
 		Assert.Equal (new[] { true, false, false, false }, Unlocked ());
 		Assert.Equal (1, PlayerPrefs.GetInt ("UnlockedLevelsCount"));
 		Engine.Load ("LevelSelection");
-		SelectionSceneButtons selection = Find<SelectionSceneButtons> ();
+		SelectionSceneButtons selection = Program.Find<SelectionSceneButtons> ();
 		GameObject lastButton = selection.LevelButtonStyleParents [0].transform.GetChild (3).gameObject;
 		selection.LevelButtonStyleParents = new GameObject[2];
 		Engine.Frame ();
