@@ -20,9 +20,9 @@ public class MainMenuController : MonoBehaviour
 
 	void Awake ()
 	{
-		// Each time this scene wakes, the stored coin total is set to 1000000000, which is the
-		// value GamePlayController displays.
-		PlayerPrefs.SetInt ("TotalCoins", 1000000000);
+		// The first wake stores 1000000000 coins; later wakes keep the stored total, which
+		// GamePlayController displays.
+		PlayerPrefs.SetInt ("TotalCoins", PlayerPrefs.GetInt ("TotalCoins", 1000000000));
 		PlayerPrefs.SetInt ("TotalLevels", MASHGameplaySettings.TotalLevels);
 
 	}

@@ -228,7 +228,7 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, object> values = new Dictionary<string, object> ();
-		public static int GetInt (string key) { return values.TryGetValue (key, out object v) ? (int)v : 0; }
+		public static int GetInt (string key, int defaultValue = 0) { return values.TryGetValue (key, out object v) ? (int)v : defaultValue; }
 		public static void SetInt (string key, int value) { values [key] = value; }
 		public static string GetString (string key) { return values.TryGetValue (key, out object v) ? (string)v : ""; }
 		public static void SetString (string key, string value) { values [key] = value; }

@@ -79,6 +79,9 @@ public class GameTests
 		Assert.False (menu.BlackOut.activeSelf);
 		menu.PlayBtnClick ();
 		Assert.Equal ("Gameplay", Engine.Scene);
+		PlayerPrefs.SetInt ("TotalCoins", 250);
+		Program.Load ("MainMenu");
+		Assert.Equal (250, PlayerPrefs.GetInt ("TotalCoins"));
 	}
 
 	[Fact]
