@@ -70,7 +70,8 @@ public class OpenDoor : MonoBehaviour
 		gpController.ThirdPerson.transform.LookAt (targetPostition);
 		gpController.Levels [gpController.currentLevel].Character.GetComponent<Animator> ().SetBool ("OpenDoor", true);
 		// The delay runs by name in scaled time, and the toggle waits for the door animation to
-		// play.
+		// play; a second press restarts the wait, so the door flips once.
+		CancelInvoke ("DoorOpenBtnClick");
 		Invoke ("DoorOpenBtnClick", 3.8f);
 
 	}

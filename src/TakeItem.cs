@@ -42,6 +42,7 @@ public class TakeItem : MonoBehaviour
 		if (other.gameObject.CompareTag ("Player")) {
 			transform.LookAt (gpController.ThirdPerson.transform);
 			if (isItemRecieved) {
+				DialogBox.SetActive (true);
 				Dialog.text = ThanksText;
 			} else {
 				DialogBox.SetActive (true);

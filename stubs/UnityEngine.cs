@@ -105,6 +105,10 @@ namespace UnityEngine
 		{
 			Engine.Invokes.Add ((Time.time + time, this, methodName));
 		}
+		public void CancelInvoke (string methodName)
+		{
+			Engine.Invokes.RemoveAll (i => i.target == this && i.method == methodName);
+		}
 	}
 
 	public class Transform : Component, IEnumerable
