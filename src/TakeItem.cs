@@ -41,11 +41,10 @@ public class TakeItem : MonoBehaviour
 	{
 		if (other.gameObject.CompareTag ("Player")) {
 			transform.LookAt (gpController.ThirdPerson.transform);
+			DialogBox.SetActive (true);
 			if (isItemRecieved) {
-				DialogBox.SetActive (true);
 				Dialog.text = ThanksText;
 			} else {
-				DialogBox.SetActive (true);
 				Dialog.text = HelpText;
 			}
 			// This runs on every entry, so coming back with an empty hand does nothing.
