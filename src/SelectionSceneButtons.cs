@@ -47,9 +47,8 @@ public class SelectionSceneButtons : MonoBehaviour
 		UnlockedLevelsCount = PlayerPrefs.GetInt ("UnlockedLevelsCount");
 		// A missing or zero count is stored as 1, so at least the first level button unlocks.
 		if (UnlockedLevelsCount == 0) {
-			int value = 1;
-			UnlockedLevelsCount = value;
-			PlayerPrefs.SetInt ("UnlockedLevelsCount", value);
+			UnlockedLevelsCount = 1;
+			PlayerPrefs.SetInt ("UnlockedLevelsCount", UnlockedLevelsCount);
 		}
 		LevelButtons = new GameObject[TotalLevels];
 		int k = 0;
