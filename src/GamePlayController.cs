@@ -198,7 +198,7 @@ public class GamePlayController : MonoBehaviour {
 		ObjectiveText.text = Levels [currentLevel].ObjectiveText;
 		// Shows the first task text; ManageHelpTexts, called next in Start, replaces it with the
 		// text for currentTask.
-		HelpText.text = Levels [currentLevel].LevelObjectiveTexts [0].ToString ();
+		HelpText.text = Levels [currentLevel].LevelObjectiveTexts [0];
 
 	}
 	public void DeactivateItems (int levelNo)
@@ -237,7 +237,7 @@ public class GamePlayController : MonoBehaviour {
 		if (isRunning) {
 			isRunning = false;
 			ThirdPerson.GetComponent<vThirdPersonController> ().Sprint (true);
-			runWalkButton.transform.GetChild (0).gameObject.GetComponent<Image> ().sprite = (run);	
+			runWalkButton.transform.GetChild (0).gameObject.GetComponent<Image> ().sprite = run;	
 		} else {
 			isRunning = true;
 			ThirdPerson.GetComponent<vThirdPersonController> ().Sprint (false);
