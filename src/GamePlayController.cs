@@ -76,9 +76,9 @@ public class GamePlayController : MonoBehaviour {
 	{
 		MissionCanvas.SetActive (false);
 		// The value comes from SelectionSceneButtons.NextButtonPressed and indexes Levels; values
-		// of 4 or above fall back to level 0, so a stored 5 starts level 0.
+		// of MASHGameplaySettings.TotalLevels (4) or above fall back to level 0, so a stored 5 starts level 0.
 		currentLevel = PlayerPrefs.GetInt ("SelectedLevel");
-		if (currentLevel >= 4) {
+		if (currentLevel >= MASHGameplaySettings.TotalLevels) {
 			currentLevel = 0;
 		}
 		// Order matters: ChooseCharacter sets up controls and spawns any vehicle first, then
