@@ -76,7 +76,7 @@ public class GamePlayController : MonoBehaviour {
 	{
 		MissionCanvas.SetActive (false);
 		// The value comes from SelectionSceneButtons.NextButtonPressed and indexes Levels; values
-		// of MASHGameplaySettings.TotalLevels (4) or above fall back to level 0, so a stored 5 starts level 0.
+		// of MASHGameplaySettings.TotalLevels or above fall back to level 0, so a stored 5 starts level 0.
 		currentLevel = PlayerPrefs.GetInt ("SelectedLevel");
 		if (currentLevel >= MASHGameplaySettings.TotalLevels) {
 			currentLevel = 0;
